@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ItemMovementManager : MonoBehaviour
+{
+    public void Init()
+    {
+        
+    }
+
+    public void Move(Vector3 newPosition)
+    {
+        transform.position = newPosition;
+    }
+    
+    /// <summary>
+    /// Turns around the world Y axis by x degrees, relative to the current rotation.
+    /// </summary>
+    public void Rotate(float x)
+    {
+        transform.Rotate(0, x, 0);
+    }
+}
