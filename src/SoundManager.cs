@@ -8,6 +8,14 @@ using UnityEngine;
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
+    /// <summary>
+    /// Named sounds; the value is the index in soundList.
+    /// </summary>
+    public enum ESound
+    {
+        Button = 9
+    }
+
     public static SoundManager Instance;
     /// <summary>
     /// Music never plays louder than 30% of the chosen volume, e.g. setting 1.0 gives source volume
@@ -73,6 +81,10 @@ public class SoundManager : MonoBehaviour
             soundAudioSource.clip = soundList[soundIndex];
             soundAudioSource.Play();
         }
+    }
+    public void PlaySound(ESound sound)
+    {
+        PlaySound((int)sound);
     }
     public void PlayOneShotSound(int soundIndex)
     {
