@@ -142,13 +142,15 @@ public class Manager_Input : MonoBehaviour
     }
 
     /// <summary>
-    /// C, X, F and Escape fire once per press; Q and E fire every frame the key is held.
+    /// C, X, F, U, L and Escape fire once per press; Q and E fire every frame the key is held.
     /// </summary>
     private void ProcessKeyboardInput()
     {
         CheckSingleKeyPress(KeyCode.C, OnCopyButtonPressed);
         CheckSingleKeyPress(KeyCode.X, OnDeleteButtonPressed);
         CheckSingleKeyPress(KeyCode.F, OnFKeyPressed);
+        CheckSingleKeyPress(KeyCode.U, OnUKeyPressed);
+        CheckSingleKeyPress(KeyCode.L, OnLKeyPressed);
         CheckSingleKeyPress(KeyCode.Escape, onESCKeyPressed);
 
         CheckContinuousKeyPress(KeyCode.Q, OnQKeyPressed);
