@@ -72,11 +72,16 @@ namespace StandIn
 
         public static GameObject FindActive(string name) => World.Loaded().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 
-        public static void PointerClick(GameObject target) => World.SendPointer<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData(EventSystem.current)));
+        /// <summary>
+        /// As Unity's EventSystem: the pointer hits an enabled graphic of the target or its active
+        /// children, and the event goes to the first object from the target up that handles it.
+        /// False when there is nothing to hit.
+        /// </summary>
+        public static bool PointerClick(GameObject target) => World.SendPointer<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData(EventSystem.current)));
 
-        public static void PointerEnter(GameObject target) => World.SendPointer<IPointerEnterHandler>(target, h => h.OnPointerEnter(new PointerEventData(EventSystem.current)));
+        public static bool PointerEnter(GameObject target) => World.SendPointer<IPointerEnterHandler>(target, h => h.OnPointerEnter(new PointerEventData(EventSystem.current)));
 
-        public static void PointerExit(GameObject target) => World.SendPointer<IPointerExitHandler>(target, h => h.OnPointerExit(new PointerEventData(EventSystem.current)));
+        public static bool PointerExit(GameObject target) => World.SendPointer<IPointerExitHandler>(target, h => h.OnPointerExit(new PointerEventData(EventSystem.current)));
     }
 
     /// <summary>
@@ -315,8 +320,12 @@ namespace StandIn
             }
         }
 
-        internal static void SendPointer<T>(GameObject target, Action<T> send)
+        internal static bool SendPointer<T>(GameObject target, Action<T> send)
         {
+            if (!target.GetComponentsInChildren<UnityEngine.UI.Graphic>().Any(g => g.enabled))
+            {
+                return false;
+            }
             for (Transform t = target.transform; t != null; t = t.parent)
             {
                 List<T> handlers = t.gameObject.components.Where(c => !c.destroyed && (c as Behaviour)?.enabled != false).OfType<T>().ToList();
@@ -333,9 +342,10 @@ namespace StandIn
                             Debug.LogException(e);
                         }
                     }
-                    return;
+                    return true;
                 }
             }
+            return true;
         }
 
         // ---- Destroy ----

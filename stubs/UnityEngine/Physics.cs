@@ -123,6 +123,7 @@ namespace UnityEngine
         internal static void UpdateContacts(HashSet<(Collider, Collider)> contacts)
         {
             List<Collider> colliders = World.LiveColliders().ToList();
+            List<Bounds> boxes = colliders.Select(c => c.bounds).ToList();
             HashSet<Collider> live = new HashSet<Collider>(colliders);
             contacts.RemoveWhere(pair => !live.Contains(pair.Item1) || !live.Contains(pair.Item2));
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
@@ -136,12 +137,12 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    bool touching = Overlap(a.bounds, b.bounds);
-                    if (touching && contacts.Add((a, b)))
+                    bool overlapping = Overlap(boxes[i], boxes[j]);
+                    if (overlapping && contacts.Add((a, b)))
                     {
                         entered.Add((a, b));
                     }
-                    else if (!touching && contacts.Remove((a, b)))
+                    else if (!overlapping && contacts.Remove((a, b)))
                     {
                         exited.Add((a, b));
                     }

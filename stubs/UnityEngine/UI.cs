@@ -121,7 +121,14 @@ namespace UnityEngine.UI
 {
     using UnityEngine.Events;
 
-    public class Image : Behaviour
+    /// <summary>
+    /// What the pointer can hit: an enabled graphic on an active object.
+    /// </summary>
+    public class Graphic : Behaviour
+    {
+    }
+
+    public class Image : Graphic
     {
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Color m_Color = Color.white;
@@ -216,7 +223,7 @@ namespace TMPro
     using UnityEngine;
     using UnityEngine.Events;
 
-    public class TextMeshProUGUI : Behaviour
+    public class TextMeshProUGUI : UnityEngine.UI.Graphic
     {
         [SerializeField] private string m_text = "";
         [SerializeField] private Color m_fontColor = Color.white;
