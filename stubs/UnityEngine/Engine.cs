@@ -183,6 +183,7 @@ namespace StandIn
             Time.time = 0;
             Time.deltaTime = 0;
             HostInput.Reset();
+            Screen.fullScreen = true;
             Engine.QuitRequested = false;
         }
 
@@ -380,32 +381,30 @@ namespace StandIn
             }
         }
 
+        /// <summary>
+        /// The whole hierarchy gets OnDisable and OnDestroy while it can still be reached, then leaves.
+        /// </summary>
         private static void DestroyNow(GameObject go)
         {
             if (go.destroyed)
             {
                 return;
             }
+            List<GameObject> tree = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
+            List<Component> components = tree.SelectMany(o => o.components).ToList();
+            components.OfType<Behaviour>().ToList().ForEach(CallDisable);
+            components.ForEach(c => DestroyComponent(c, false));
             go.transform.parent?.children.Remove(go.transform);
             go.transform.parentTransform = null;
-            DestroyTree(go);
-        }
-
-        private static void DestroyTree(GameObject go)
-        {
-            foreach (Component component in go.components.ToList())
+            foreach (GameObject o in tree)
             {
-                DestroyComponent(component);
-            }
-            go.destroyed = true;
-            objects.Remove(go);
-            foreach (Transform child in go.transform.children.ToList())
-            {
-                DestroyTree(child.gameObject);
+                o.components.ForEach(c => c.destroyed = true);
+                o.destroyed = true;
+                objects.Remove(o);
             }
         }
 
-        private static void DestroyComponent(Component component)
+        private static void DestroyComponent(Component component, bool markDestroyed = true)
         {
             if (component is Behaviour behaviour)
             {
@@ -419,7 +418,7 @@ namespace StandIn
             {
                 StopCoroutines(mb);
             }
-            component.destroyed = true;
+            component.destroyed = markDestroyed;
         }
 
         // ---- Scenes ----
