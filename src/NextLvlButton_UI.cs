@@ -7,8 +7,12 @@ public class NextLvlButton_UI : MonoBehaviour
     private void Awake()
     {
         button = GetComponent<Button>();
-        // Listener is added in Awake but removed in OnDisable, so after the object is disabled and
-        // re-enabled the button no longer loads the next level.
+    }
+    /// <summary>
+    /// Added on every enable and removed in OnDisable, so the button works each time the end window shows.
+    /// </summary>
+    private void OnEnable()
+    {
         button.onClick.AddListener(LoadNextLevel);
     }
     public void LoadNextLevel()
