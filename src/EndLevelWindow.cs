@@ -12,10 +12,7 @@ public class EndLevelWindow : MonoBehaviour
     public void Init()
     {
         gameObject.SetActive(true);
-        if (Manager_LevelItems.LevelNumber == Manager_LevelItems.MaxLevelsNumber)
-        {
-            goToTheNextLevelButton.SetActive(false);
-        }
+        goToTheNextLevelButton.SetActive(Manager_LevelItems.LevelNumber != Manager_LevelItems.MaxLevelsNumber);
 
         StartCoroutine(AnimateWindowOpen());
     }
