@@ -301,7 +301,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void OnTheLastLevelNextLevelIsHiddenAndTheNextLevelButtonWrapsToTheFirst()
+    public void OnTheLastLevelNextLevelIsHiddenAndTheNextLevelButtonWrapsToTheFirstAndWorksAgain()
     {
         PlaceFinalItem(5);
         Assert.NotNull(Find("EndLevelWindow"));
@@ -309,6 +309,11 @@ public class LevelTests : GameTest
         Run("click NextLvlButton", "wait 1");
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Equal(1, Manager_LevelItems.LevelNumber);
+
+        Run("click FinalItemButton", "wait 0.1", "mouse " + Floor, "wait 0.1", "button 0", "wait 0.1");
+        Assert.NotNull(Find("NextLevelButton"));
+        Run("click NextLvlButton", "wait 1");
+        Assert.Equal("Level2", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
