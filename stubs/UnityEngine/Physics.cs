@@ -60,8 +60,6 @@ namespace UnityEngine
         public float distance { get; internal set; }
 
         public Collider collider { get; internal set; }
-
-        public Transform transform => collider.transform;
     }
 
     public static class Physics

@@ -42,8 +42,6 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-
-        public override string ToString() => width + " x " + height;
     }
 
     public static class Screen
@@ -109,15 +107,11 @@ namespace UnityEngine
     {
         private int mask;
 
-        public int value { get => mask; set => mask = value; }
-
         public static implicit operator int(LayerMask layerMask) => layerMask.mask;
 
         public static implicit operator LayerMask(int intVal) => new LayerMask { mask = intVal };
 
         public static int NameToLayer(string layerName) => Array.IndexOf(World.layers, layerName);
-
-        public static string LayerToName(int layer) => World.layers[layer] ?? "";
 
         public static int GetMask(params string[] layerNames)
         {
