@@ -22,7 +22,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool marked = field.IsPublic ? (field.Attributes & FieldAttributes.NotSerialized) == 0 : field.IsDefined(typeof(SerializeField), false);
+                    bool marked = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
                     if (marked && !field.IsInitOnly && IsSerializable(field.FieldType))
                     {
                         yield return field;
