@@ -82,6 +82,10 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+        if (Directory.Exists(DataPath))
+        {
+            Directory.Delete(DataPath, true);
+        }
         Assert.DoesNotContain("Exception:", Log.ToString());
     }
 }
