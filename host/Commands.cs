@@ -20,12 +20,12 @@ public static class Commands
     private const int DragSteps = 5;
 
     /// <summary>
-    /// Runs one command line; false after "quit". Blank lines and lines starting with '#' are skipped.
+    /// Runs one command line; false after "quit". Blank lines are skipped.
     /// </summary>
     public static bool Execute(string line, TextWriter output)
     {
         string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0 || words[0].StartsWith("#"))
+        if (words.Length == 0)
         {
             return true;
         }
@@ -76,32 +76,27 @@ public static class Commands
                 HostInput.Scroll = delta;
                 Engine.Frame();
                 return true;
-            case "click" when words.Length >= 2:
-                Pointer(Name(words, 1, words.Length), Engine.PointerClick, output);
+            case "click" when words.Length == 2:
+                Pointer(words[1], Engine.PointerClick, output);
                 return true;
-            case "enter" when words.Length >= 2:
-                Pointer(Name(words, 1, words.Length), Engine.PointerEnter, output);
+            case "enter" when words.Length == 2:
+                Pointer(words[1], Engine.PointerEnter, output);
                 return true;
-            case "exit" when words.Length >= 2:
-                Pointer(Name(words, 1, words.Length), Engine.PointerExit, output);
+            case "exit" when words.Length == 2:
+                Pointer(words[1], Engine.PointerExit, output);
                 return true;
-            case "set" when words.Length >= 3:
-                SetControl(Name(words, 1, words.Length - 1), words[words.Length - 1], output);
+            case "set" when words.Length == 3:
+                SetControl(words[1], words[2], output);
                 Engine.Frame();
                 return true;
-            case "show":
-                Show(words.Length >= 2 ? Name(words, 1, words.Length) : null, output);
+            case "show" when words.Length <= 2:
+                Show(words.Length == 2 ? words[1] : null, output);
                 Engine.Frame();
                 return true;
             default:
                 return false;
         }
     }
-
-    /// <summary>
-    /// An object name may hold spaces: the words from 'from' up to (not including) 'to'.
-    /// </summary>
-    private static string Name(string[] words, int from, int to) => string.Join(" ", words, from, to - from);
 
     /// <summary>
     /// The middle button is held while the mouse moves by the offset over a few frames, then released.

@@ -156,19 +156,8 @@ internal static class MenuScenes
         Build.Text("ResolutionLabel", window, 760, 700, "Resolution");
         TMP_Dropdown dropdown = Build.Ui("ResolutionDropdown", window, 1060, 700).AddComponent<TMP_Dropdown>();
 
-        Build.Text("MusicLabel", window, 760, 600, "Music");
-        GameObject musicObject = Build.Ui("MusicSlider", window, 1060, 600);
-        Slider musicSliderControl = musicObject.AddComponent<Slider>();
-        MusicSlider musicSlider = musicObject.AddComponent<MusicSlider>();
-        Build.Set(musicSlider, "settingsWindow", settingsWindow);
-        Build.Set(musicSlider, "slider", musicSliderControl);
-
-        Build.Text("SoundLabel", window, 760, 500, "Sound");
-        GameObject soundObject = Build.Ui("SoundSlider", window, 1060, 500);
-        Slider soundSliderControl = soundObject.AddComponent<Slider>();
-        SoundSlider soundSlider = soundObject.AddComponent<SoundSlider>();
-        Build.Set(soundSlider, "settingsWindow", settingsWindow);
-        Build.Set(soundSlider, "slider", soundSliderControl);
+        MusicSlider musicSlider = VolumeSlider<MusicSlider>("Music", window, 600, settingsWindow);
+        SoundSlider soundSlider = VolumeSlider<SoundSlider>("Sound", window, 500, settingsWindow);
 
         Build.Text("FullscreenLabel", window, 760, 400, "Fullscreen");
         Toggle toggle = Build.Ui("FullscreenToggle", window, 1060, 400).AddComponent<Toggle>();
@@ -180,6 +169,20 @@ internal static class MenuScenes
         Build.Set(settingsWindow, "soundSlider", soundSlider);
         Build.Set(settingsWindow, "fullscreenToggle", toggle);
         return settingsWindow;
+    }
+
+    /// <summary>
+    /// A labelled Slider named e.g. "MusicSlider", with the script that binds it to the settings window.
+    /// </summary>
+    private static T VolumeSlider<T>(string label, GameObject window, float y, SettingsWindow settingsWindow) where T : MonoBehaviour
+    {
+        Build.Text(label + "Label", window, 760, y, label);
+        GameObject sliderObject = Build.Ui(label + "Slider", window, 1060, y);
+        Slider slider = sliderObject.AddComponent<Slider>();
+        T binding = sliderObject.AddComponent<T>();
+        Build.Set(binding, "settingsWindow", settingsWindow);
+        Build.Set(binding, "slider", slider);
+        return binding;
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace UnityEngine
         [SerializeField] private Vector3 m_Center;
         [SerializeField] private Vector3 m_Size = Vector3.one;
 
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
+        public bool enabled => m_Enabled;
 
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
