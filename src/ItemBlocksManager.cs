@@ -34,14 +34,14 @@ public class ItemBlocksManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Always works on the root item. Blocking always applies; unblocking is skipped while a child
-    /// of the root has more than one collision.
+    /// Always works on the root item. Blocking always applies; unblocking is skipped while the root
+    /// has a collision or a child of the root has more than one.
     /// </summary>
     public void SetBlockStatus(bool isBlocked)
     {
         ItemBlocksManager rootItemBlocksManager = ItemRelationshipManager.FindRootItemRelationshipManager().Item.ItemBlocksManager;
 
-        if (isBlocked || !rootItemBlocksManager.CheckIfChildItemsAreBlocked())
+        if (isBlocked || (!rootItemBlocksManager.CheckIfChildItemsAreBlocked() && rootItemBlocksManager.itemCollisionsManager.CollisionCount == 0))
         {
             rootItemBlocksManager.BlockTheWholeItemWithChilds(isBlocked);
         }

@@ -174,6 +174,12 @@ public class RuleTests : GameTest
         tableCollisions.OnePartOfTheItemRemovesCollision(wall);
         table.ItemBlocksManager.TryToUnblockThisItem();
         Assert.True(table.ItemBlocksManager.IsBlocked);
+        tableCollisions.OnePartOfTheItemAddsCollision(wall);
+        vase.ItemCollisionsManager.OnePartOfTheItemRemovesCollision(floor);
+        vase.ItemCollisionsManager.OnePartOfTheItemRemovesCollision(tableTop);
+        Assert.True(table.ItemBlocksManager.IsBlocked);
+        tableCollisions.OnePartOfTheItemRemovesCollision(wall);
+        Assert.False(table.ItemBlocksManager.IsBlocked);
 
         Item stool = Spawn(0, 1, 1);
         stool.ItemInstallationManager.NormalPlace(null);
