@@ -11,10 +11,15 @@ public class CasualMode_Camera : MonoBehaviour, ICameraMode
     }
 
     /// <summary>
-    /// Only the sign of the vertical drag matters here; its size and horizontal part are ignored.
+    /// Only the sign of the vertical drag matters here; its size and horizontal part are ignored,
+    /// and a drag with no vertical part does not tilt.
     /// </summary>
     public void OnMovingMouseWithMiddleButtonPressed(Vector2 mousePositionChange)
     {
+        if (mousePositionChange.y == 0)
+        {
+            return;
+        }
         var side = mousePositionChange.y > 0 ? Manager_Input.MouseDirection.Up : Manager_Input.MouseDirection.Down;
         movement_Camera.RotateCamera(side);
     }
@@ -33,12 +38,10 @@ public class CasualMode_Camera : MonoBehaviour, ICameraMode
                 movement_Camera.MoveCameraAroundTheCenter(false);
                 break;
             case Manager_Input.MouseDirection.Up:
-                // Mouse at the top edge passes false, which in MoveCameraUpDown gives a positive
-                // distance, so the camera rises.
-                movement_Camera.MoveCameraUpDown(false);
+                movement_Camera.MoveCameraUpDown(true);
                 break;
             case Manager_Input.MouseDirection.Down:
-                movement_Camera.MoveCameraUpDown(true);
+                movement_Camera.MoveCameraUpDown(false);
                 break;
         }
     }

@@ -19,10 +19,10 @@ public class FreeMode_Camera : MonoBehaviour, ICameraMode
                 movement_Camera.MoveCameraLeftRight(0.01f);
                 break;
             case Manager_Input.MouseDirection.Up:
-                movement_Camera.MoveCameraUpDown(false);
+                movement_Camera.MoveCameraUpDown(true);
                 break;
             case Manager_Input.MouseDirection.Down:
-                movement_Camera.MoveCameraUpDown(true);
+                movement_Camera.MoveCameraUpDown(false);
                 break;
         }
     }

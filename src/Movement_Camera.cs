@@ -164,9 +164,8 @@ public class Movement_Camera : MonoBehaviour
             return;
         }
 
-        // toUp true gives a negative distance, so the camera actually goes down; the height is
-        // clamped to the current min and max y.
-        float distance = toUp ? -parameters_Camera.UpDownSpeed * increasedSpeed : parameters_Camera.UpDownSpeed * increasedSpeed;
+        // The height is clamped to the current min and max y.
+        float distance = toUp ? parameters_Camera.UpDownSpeed * increasedSpeed : -parameters_Camera.UpDownSpeed * increasedSpeed;
         transform.position = parameters_Camera.ClampPosition(transform.position + new Vector3(0, distance, 0));
     }
 

@@ -25,6 +25,8 @@ public class ViewTests : GameTest
         Assert.True(Camera.position.y > 8.5f);
         Run("mouse 960 0", "wait 4");
         Assert.Equal(3f, Camera.position.y, 3);
+        Camera.GetComponent<Movement_Camera>().MoveCameraUpDown(true);
+        Assert.True(Camera.position.y > 3f);
 
         Run("mouse 960 540", "scroll 0.1");
         Assert.Equal(11.5f, Radius, 1);
@@ -80,6 +82,7 @@ public class ViewTests : GameTest
 
         PlayLevel(1);
         Vector3 flame = Find("Candle1").transform.localScale;
+        Assert.InRange(flame.y, 0.39f, 0.41f);
         Run("wait 0.05");
         Assert.NotEqual(flame, Find("Candle1").transform.localScale);
 
