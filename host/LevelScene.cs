@@ -432,8 +432,12 @@ internal static class LevelScene
         Build.Box("Box", room, new Vector3(6, 0.5f, 7), new Vector3(2, 1, 2), new Color(0.4f, 0.3f, 0.2f)).AddComponent<EnvironmentBoxSurface>();
         Build.Box("BlockingArea", room, new Vector3(-6, 0.05f, 7), new Vector3(3, 0.1f, 3), new Color(0.2f, 0.2f, 0.25f)).AddComponent<BlockingSurface>();
 
-        Build.Obj("Candle1", room, new Vector3(6, 1.1f, 7)).AddComponent<CandleFlameAnimation>();
-        Build.Obj("Candle2", room, new Vector3(-9, 2, 9)).AddComponent<CandleFlameAnimation>();
+        foreach ((string name, Vector3 position) in new[] { ("Candle1", new Vector3(6, 1.1f, 7)), ("Candle2", new Vector3(-9, 2, 9)) })
+        {
+            GameObject flame = Build.Obj(name, room, position);
+            flame.transform.localScale = new Vector3(0.2f, 0.4f, 0.2f);
+            flame.AddComponent<CandleFlameAnimation>();
+        }
 
         Light light1 = Build.Obj("Light1", room, new Vector3(0, 5, 0)).AddComponent<Light>();
         light1.intensity = 1.2f;

@@ -1,6 +1,6 @@
 /*
- * Makes a candle flame flicker by scaling it. In a player build, Awake gives each axis a random
- * factor near 1 and stores the result as the base scale. It then starts a coroutine that
+ * Makes a candle flame flicker by scaling it. In a player build, Awake multiplies each axis of the
+ * scene scale by a random factor near 1 and stores the result as the base scale. It then starts a coroutine that
  * multiplies the base by a value bouncing between minSize and maxSize every frame. In the editor,
  * nothing is changed.
  */
@@ -36,7 +36,7 @@ public class CandleFlameAnimation : MonoBehaviour
             return;
         }
 
-        transform.localScale = new Vector3(Random.Range(minSize, maxSize), Random.Range(minSize, maxSize), Random.Range(minSize, maxSize));
+        transform.localScale = Vector3.Scale(transform.localScale, new Vector3(Random.Range(minSize, maxSize), Random.Range(minSize, maxSize), Random.Range(minSize, maxSize)));
         initialScale = transform.localScale;
         StartCoroutine(Animate());
     }

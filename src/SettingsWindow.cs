@@ -79,6 +79,8 @@ public class SettingsWindow : MonoBehaviour
         resolutionDropdown.value = options.FindIndex(option =>
             option.text == string.Format("{0}x{1}", Screen.currentResolution.width, Screen.currentResolution.height));
         resolutionDropdown.RefreshShownValue();
+        // Removed first so reopening the window does not add a second listener.
+        resolutionDropdown.onValueChanged.RemoveListener(OnResolutionChanged);
         resolutionDropdown.onValueChanged.AddListener(OnResolutionChanged);
     }
 
@@ -99,6 +101,7 @@ public class SettingsWindow : MonoBehaviour
         // The toggle is set before its listener is attached, so syncing it does not call
         // ToggleScreenResolution.
         fullscreenToggle.isOn = Screen.fullScreen;
+        fullscreenToggle.onValueChanged.RemoveListener(ToggleScreenResolution);
         fullscreenToggle.onValueChanged.AddListener(ToggleScreenResolution);
     }
 
