@@ -1,8 +1,8 @@
 /*
  * Makes a candle flame flicker by scaling it. In a player build, Awake multiplies each axis of the
- * scene scale by a random factor near 1 and stores the result as the base scale. It then starts a coroutine that
- * multiplies the base by a value bouncing between minSize and maxSize every frame. In the editor,
- * nothing is changed.
+ * scene scale by a random factor near 1 and stores the result as the base scale. It then starts a
+ * coroutine that multiplies the base by a value bouncing between minSize and maxSize every frame.
+ * In the editor, nothing is changed.
  */
 using System.Collections;
 using System.Collections.Generic;
