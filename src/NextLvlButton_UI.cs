@@ -9,7 +9,8 @@ public class NextLvlButton_UI : MonoBehaviour
         button = GetComponent<Button>();
     }
     /// <summary>
-    /// Added on every enable and removed in OnDisable, so the button works each time the end window shows.
+    /// Added on every enable and removed in OnDisable, so the button works each time the end window
+    /// shows.
     /// </summary>
     private void OnEnable()
     {
