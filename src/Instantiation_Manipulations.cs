@@ -30,7 +30,7 @@ public class Instantiation_Manipulations : MonoBehaviour
     {
         // New items take a fresh index and have no parent.
         ActiveItemInfo itemInfo = new ActiveItemInfo(newItem.UniversalItemInfoForUI, indexManager.GetIndexForThisItemAndAddItToTheList(),
-            newItem.transform.position, newItem.transform.rotation, IndexManager.HAS_NO_PREVIOUS_INDEX);
+            newItem.transform.position, newItem.transform.rotation, ItemRelationshipManager.NO_PARENT);
 
         return InstantiateItem(itemInfo);
     }

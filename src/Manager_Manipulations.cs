@@ -43,7 +43,7 @@ public class IndexManager
     /// With a previous index, that index is kept as is without checking for duplicates; otherwise
     /// the smallest unused value from 1 up is picked, e.g. used {1,2,4} gives 3.
     /// </summary>
-    public int GetIndexForThisItemAndAddItToTheList(int previousIndex = -1)
+    public int GetIndexForThisItemAndAddItToTheList(int previousIndex = HAS_NO_PREVIOUS_INDEX)
     {
         if(previousIndex != HAS_NO_PREVIOUS_INDEX)
         {
@@ -51,13 +51,13 @@ public class IndexManager
             return previousIndex;
         }
 
-        int item = 1;
-        while (CurrentIndexes.Contains(item))
+        int index = 1;
+        while (CurrentIndexes.Contains(index))
         {
-            item++;
+            index++;
         }
-        CurrentIndexes.Add(item);
-        return item;
+        CurrentIndexes.Add(index);
+        return index;
     }
 
     public void RemoveIndexFromTheList(int index)

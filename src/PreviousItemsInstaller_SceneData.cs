@@ -49,7 +49,7 @@ public class PreviousItemsInstaller_SceneData : MonoBehaviour
     {
         foreach (ActiveItemInfo activeItemInfo in loadedItemInfoList)
         {
-            if (activeItemInfo.parentIndex != IndexManager.HAS_NO_PREVIOUS_INDEX)
+            if (activeItemInfo.parentIndex != ItemRelationshipManager.NO_PARENT)
             {
                 // A parent index missing from the loaded set throws KeyNotFoundException.
                 Item parentItemToInstall = itemsToInstall[activeItemInfo.parentIndex];

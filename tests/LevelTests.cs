@@ -45,7 +45,7 @@ public class LevelTests : GameTest
         new InstalledItemsData(new List<ActiveItemInfo>
         {
             new ActiveItemInfo(new UniversalItemInfoForUI(1, 0, 0), 2, new Vector3(0, 1, 0), Quaternion.identity, 1),
-            new ActiveItemInfo(new UniversalItemInfoForUI(0, 0, 0), 1, Vector3.zero, Quaternion.Euler(0, 45, 0), IndexManager.HAS_NO_PREVIOUS_INDEX)
+            new ActiveItemInfo(new UniversalItemInfoForUI(0, 0, 0), 1, Vector3.zero, Quaternion.Euler(0, 45, 0), ItemRelationshipManager.NO_PARENT)
         }, 1).SaveInstalledItems();
         UnlockedItemsData unlocked = new UnlockedItemsData();
         unlocked.UnlockedItemsByLevelGetter[1] = new List<UniversalItemInfoForUI> { new UniversalItemInfoForUI(0, 1, 2) };
