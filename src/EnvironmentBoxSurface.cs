@@ -11,9 +11,7 @@ public class EnvironmentBoxSurface : MonoBehaviour, ISurface
     /// </summary>
     public Vector3? OnMouseOverSurfaceWithActiveItem(Vector3 possiblePoint, Collider currentColliderFromSurfacePartOfTheObject, Item itemToPut)
     {
-        Vector3? newPoint = null;
-
-        newPoint = currentColliderFromSurfacePartOfTheObject.bounds.max;
+        Vector3? newPoint = currentColliderFromSurfacePartOfTheObject.bounds.max;
         newPoint = new Vector3(possiblePoint.x, newPoint.Value.y, possiblePoint.z);
         // Carpets may lie over a box; every other item type is blocked here.
         if(itemToPut.ItemSpecifications.GetItemType() != ItemSpecifications.ItemType.Carpet)

@@ -12,9 +12,7 @@ public class Floor : MonoBehaviour, ISurface
     /// </summary>
     public Vector3? OnMouseOverSurfaceWithActiveItem(Vector3 possiblePoint, Collider currentColliderFromSurfacePartOfTheObject, Item itemToPut)
     {
-        Vector3? newPoint = null;
-
-        newPoint = currentColliderFromSurfacePartOfTheObject.bounds.max;
+        Vector3? newPoint = currentColliderFromSurfacePartOfTheObject.bounds.max;
         newPoint = new Vector3(possiblePoint.x, newPoint.Value.y, possiblePoint.z);
 
         // Wall items cannot stand on the floor and are blocked; all other types are only given a

@@ -43,9 +43,7 @@ public class ItemSurfaceManager : MonoBehaviour, ISurface
     /// </summary>
     public Vector3? OnMouseOverSurfaceWithActiveItem(Vector3 possiblePoint, Collider currentColliderFromSurfacePartOfTheObject, Item itemToPut)
     {
-        Vector3? newPosition = null;
-
-        newPosition = currentColliderFromSurfacePartOfTheObject.bounds.max;
+        Vector3? newPosition = currentColliderFromSurfacePartOfTheObject.bounds.max;
         newPosition = new Vector3(possiblePoint.x, newPosition.Value.y, possiblePoint.z);
 
         // Only Universal items may sit on other items; any other type is blocked here.
