@@ -99,11 +99,11 @@ public class CurrentItem_Manipulations : MonoBehaviour
     private Vector3 MouseToWorldPosition()
     {
         Vector3 cameraPosition = Camera.main.transform.position;
-        Vector3 mouseViewportPosition = Input.mousePosition;
+        Vector3 mouseScreenPosition = Input.mousePosition;
 
         // The camera's height is used as the depth from the camera, which suits a camera looking
         // straight down.
-        return Camera.main.ScreenToWorldPoint(new Vector3(mouseViewportPosition.x, mouseViewportPosition.y, cameraPosition.y));
+        return Camera.main.ScreenToWorldPoint(new Vector3(mouseScreenPosition.x, mouseScreenPosition.y, cameraPosition.y));
     }
 
     private void ChangeItemColorIfItIsntYellow()

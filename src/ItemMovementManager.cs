@@ -13,10 +13,10 @@ public class ItemMovementManager : MonoBehaviour
     }
     
     /// <summary>
-    /// Turns around the world Y axis by x degrees, relative to the current rotation.
+    /// Turns around the world Y axis by the given degrees, relative to the current rotation.
     /// </summary>
-    public void Rotate(float x)
+    public void Rotate(float degrees)
     {
-        transform.Rotate(0, x, 0);
+        transform.Rotate(0, degrees, 0);
     }
 }

@@ -55,11 +55,11 @@ public class ItemRelationshipManager : MonoBehaviour
     /// <summary>
     /// The child moves under this transform so it goes along when this item moves.
     /// </summary>
-    public void MakeParentAndChildRelationsBetweenThisItemAndNewItem(ItemRelationshipManager childItemHierarchyManager)
+    public void MakeParentAndChildRelationsBetweenThisItemAndNewItem(ItemRelationshipManager childItemRelationshipManager)
     {
-        childItemHierarchyManager.transform.SetParent(transform);
-        childItemHierarchyManager.ItemsParent = this;
-        ChildItemRelationshipManagers.Add(childItemHierarchyManager);
+        childItemRelationshipManager.transform.SetParent(transform);
+        childItemRelationshipManager.ItemsParent = this;
+        ChildItemRelationshipManagers.Add(childItemRelationshipManager);
     }
 
     /// <summary>

@@ -27,9 +27,9 @@ public static class LoadAndSaveAboutUnlockedItemsFromFiles
         {
             string json = File.ReadAllText(path);
             UnlockedItemsDataList dataList = JsonUtility.FromJson<UnlockedItemsDataList>(json);
-            Dictionary<int, List<UniversalItemInfoForUI>> unlocedItemsDic = dataList.ConvertUnlockedItemListToDictionary();
+            Dictionary<int, List<UniversalItemInfoForUI>> unlockedItemsDictionary = dataList.ConvertUnlockedItemListToDictionary();
             UnlockedItemsData unlockedItemsData = new UnlockedItemsData();
-            unlockedItemsData.SetUnlockedItemsForTheWholeLevel(unlocedItemsDic);
+            unlockedItemsData.SetUnlockedItemsForTheWholeLevel(unlockedItemsDictionary);
             return unlockedItemsData;
         }
 

@@ -106,34 +106,34 @@ public class Parameters_Camera
     /// </summary>
     public void ChangeForExactLevel(int level)
     {
-        float factor = 1.5f;
-        float factor2 = 2f;
+        float level3Factor = 1.5f;
+        float level4Factor = 2f;
 
         if (level == 3)
         {
-            minX = basicMinX * factor;
-            maxX = basicmaxX * factor;
+            minX = basicMinX * level3Factor;
+            maxX = basicmaxX * level3Factor;
 
-            minY = basicminY * factor;
-            maxY = basicmaxY * factor;
+            minY = basicminY * level3Factor;
+            maxY = basicmaxY * level3Factor;
 
-            minZ = basicminZ * factor;
-            maxZ = basicmaxZ * factor;
+            minZ = basicminZ * level3Factor;
+            maxZ = basicmaxZ * level3Factor;
 
-            MaxDistanceFromCenter = basicMaxDistanceFromCenter * factor;
+            MaxDistanceFromCenter = basicMaxDistanceFromCenter * level3Factor;
         }
         else if (level == 4)
         {
-            minX = basicMinX * factor2;
-            maxX = basicmaxX * factor2;
+            minX = basicMinX * level4Factor;
+            maxX = basicmaxX * level4Factor;
 
-            minY = basicminY * factor2;
-            maxY = basicmaxY * factor2;
+            minY = basicminY * level4Factor;
+            maxY = basicmaxY * level4Factor;
 
-            minZ = basicminZ * factor2;
-            maxZ = basicmaxZ * factor2;
+            minZ = basicminZ * level4Factor;
+            maxZ = basicmaxZ * level4Factor;
 
-            MaxDistanceFromCenter = basicMaxDistanceFromCenter * factor2;
+            MaxDistanceFromCenter = basicMaxDistanceFromCenter * level4Factor;
         }
         else
         {

@@ -8,10 +8,10 @@ public class PartColliderHandler : MonoBehaviour
     public ItemCollisionsManager ParentItemCollisionsManager { get; set; }
     public bool IsPartOfCarpet { get; private set; } = false;
 
-    public void Initiate(ItemCollisionsManager parentItemCollidersHandler, bool isCarpet = false)
+    public void Initiate(ItemCollisionsManager parentItemCollisionsManager, bool isCarpet = false)
     {
         IsPartOfCarpet = isCarpet;
-        ParentItemCollisionsManager = parentItemCollidersHandler;
+        ParentItemCollisionsManager = parentItemCollisionsManager;
     }
 
     private void OnTriggerEnter(Collider other)

@@ -45,8 +45,8 @@ public class SaveAndLoadManager_SceneData : MonoBehaviour
     /// </summary>
     public void LoadInstalledItems()
     {
-        InstalledItemsData tempEditableItemsInfo = InstalledItemsData.LoadInstalledItemsData(Manager_LevelItems.LevelNumber);
-        itemsInfoManager.SetActiveItemsInfoList(tempEditableItemsInfo.activeItemInfoList);
+        InstalledItemsData installedItemsData = InstalledItemsData.LoadInstalledItemsData(Manager_LevelItems.LevelNumber);
+        itemsInfoManager.SetActiveItemsInfoList(installedItemsData.activeItemInfoList);
         this.previousItemsInstaller_SceneData.InstallAllSavedItems(itemsInfoManager.GetActiveItemsInfoList());
     }
 
